@@ -489,6 +489,9 @@ public class modoJogo : MonoBehaviour
                 break;
         }
 
+        // Setting this flag stops the timer in Update and ignores more clicks until
+        // proximaPergunta clears it.
+        exibindoCorreta = true;
         if (mostrarCorreta == true)
         {
 
@@ -499,9 +502,6 @@ public class modoJogo : MonoBehaviour
                 but.image.color = corErro;
             }
 
-            // Setting this flag stops the timer in Update and ignores more clicks until
-            // proximaPergunta clears it.
-            exibindoCorreta = true;
             botoes[idBtnCorreto].image.color = corAcerto;
             mensagemTxt.text = "Veja a resposta abaixo";
             
@@ -606,16 +606,16 @@ public class modoJogo : MonoBehaviour
 
             //atualizando a imagem/nome das alternativas
             listaAlternBCD.Clear();
-            // Distractors here leave out every club asked so far, including the current one. Once
-            // idResponder + 1 clubs have been asked, at least qtdalternativas - 1 others must
-            // remain, or this loop never ends.
+            // Distractors here leave out the clubs asked so far, including the current one. Near
+            // the end of a round that asks most clubs, the earliest asked ones are let back in, so
+            // qtdalternativas - 1 others always remain to draw from.
             while (listaAlternBCD.Count < qtdalternativas - 1)
             {
                 alternrepeat = false;
                 int aux = Random.Range(0, nomesClubes.Length);
-                // The check covers listaNomes[0] through listaNomes[idResponder], including the
-                // current answer.
-                for (int i = 0; i <= idResponder; i++)
+                // The check covers listaNomes up to listaNomes[idResponder], the current answer,
+                // starting late enough to leave qtdalternativas - 1 clubs unchecked.
+                for (int i = System.Math.Max(0, idResponder + qtdalternativas - nomesClubes.Length); i <= idResponder; i++)
                 {
                     if (aux == listaNomes[i])
                     {

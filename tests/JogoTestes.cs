@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.SceneManagement;
@@ -31,13 +32,17 @@ public class JogoTestes
         return Motor.Objetos.First(go => go.name == nome);
     }
 
-    static modoJogo Rodada(string tema)
+    // ajustar sets the round's values as its scene would, after the scene loads and before Start.
+    static modoJogo Rodada(string tema, System.Action<modoJogo> ajustar = null)
     {
         Executar("esperar 3");
         Executar("Jogar");
         if (tema == "tema101") Executar("Seguinte");
         Executar(tema);
-        Executar("Jogar");
+        Achar<temaScene>().btnJogar.onClick.Invoke();
+        Motor.RodarFrame(frame);
+        ajustar?.Invoke(Achar<modoJogo>());
+        Executar("");
         return Achar<modoJogo>();
     }
 
@@ -287,6 +292,30 @@ public class JogoTestes
         Assert.Equal(10f, PlayerPrefs.GetFloat("notaFinal_1"));
         Assert.Equal(3, PlayerPrefs.GetInt("nEstrelas_1"));
         Assert.Equal(7, PlayerPrefs.GetInt("somaEstrelas"));
+    }
+
+    [Fact]
+    public void Rodada_que_pergunta_todos_os_clubes_chega_ao_fim()
+    {
+        // The count is capped at the 8 clubs; the last questions still find three other clubs.
+        // The answers run on a task with a time limit, so a hang fails the test.
+        modoJogo jogo = Rodada("tema1", j => j.qtdPerguntas = 99);
+        Assert.True(Task.Run(() => Responder("AAAAAAAA")).Wait(10000));
+        Assert.Equal("Perguntas: 8, Respostas: 8, Acertos: 8", jogo.ResumoTxt[3].text);
+        Assert.DoesNotContain(jogo.listaNomes[7], jogo.listaAlternBCD);
+    }
+
+    [Fact]
+    public void Sem_mostrar_a_correta_a_pergunta_respondida_para_o_tempo_e_os_cliques()
+    {
+        modoJogo jogo = Rodada("tema1", j => j.mostrarCorreta = false);
+        Executar("A");
+        Assert.True(jogo.btnproximaPergunta.interactable);
+        Executar("A");
+        Executar("B");
+        Assert.Equal("Respostas 1", jogo.progressoTxt2.text);
+        Executar("esperar 10");
+        Assert.Equal("", jogo.tempoEsgotadoTxt.text);
     }
 
     [Fact]
