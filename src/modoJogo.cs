@@ -747,7 +747,7 @@ public class modoJogo : MonoBehaviour
         notaFinal = (float)System.Math.Round(valorQuestão * qtdAcertos, 1);
         if (notaFinal > PlayerPrefs.GetFloat("notaFinal_"+idTema))
         {
-            PlayerPrefs.SetFloat("notaFinal_"+idTema, (float)notaFinal);
+            PlayerPrefs.SetFloat("notaFinal_"+idTema, notaFinal);
         }
         // paineis[0] is the game panel. Result panels with 0 to 3 stars are paineis[1] to
         // paineis[4], which is why nEstrelas + 1 is used.

@@ -49,7 +49,7 @@ public class temaScene : MonoBehaviour
         onOffBtnsPaineis();
         verificaPrimeiraVez();
         // Looked up before changeCategoria, which may play the promotion sound through it.
-        soundcontroller =  FindObjectOfType(typeof(SoundController)) as SoundController; ;
+        soundcontroller = FindObjectOfType(typeof(SoundController)) as SoundController;
 
         somaEstrelasTxt.text = PlayerPrefs.GetInt("somaEstrelas").ToString();
         somaTrofeusTxt.text = PlayerPrefs.GetInt("somaTrofeus").ToString();
