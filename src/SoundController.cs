@@ -95,23 +95,22 @@ public class SoundController : MonoBehaviour
         int onoffmusic = PlayerPrefs.GetInt("onOffMusic");
         int onoffsom = PlayerPrefs.GetInt("onOffFX");
 
-        bool muteMusic = false;
-        bool muteFX = false;
+        bool musicaLigada = false;
+        bool somLigado = false;
 
         if (onoffmusic == 1)
         {
-            muteMusic = true;
+            musicaLigada = true;
         }
 
         if (onoffsom == 1)
         {
-            muteFX = true;
+            somLigado = true;
         }
 
-        // A stored 1 means enabled: the flag becomes true and is negated here, so the source is
-        // left unmuted.
-        AudioMusic.mute = !muteMusic;
-        AudioFX.mute = !muteFX;
+        // A stored 1 means enabled, so a source is muted only when its flag stays false.
+        AudioMusic.mute = !musicaLigada;
+        AudioFX.mute = !somLigado;
 
         AudioMusic.volume = VolMusica;
         AudioFX.volume = volSom;

@@ -99,12 +99,12 @@ public class btnComandos : MonoBehaviour {
     //Função para repetir a cena atual
     public void jogarNovamente()
     {
-        int temaIRN = PlayerPrefs.GetInt("idTema");
+        int idTema = PlayerPrefs.GetInt("idTema");
         // An unset or zero idTema does nothing; otherwise the scene named by the number loads, so
         // 3 loads scene "3".
-        if (temaIRN != 0)
+        if (idTema != 0)
         {
-            SceneManager.LoadScene(temaIRN.ToString());
+            SceneManager.LoadScene(idTema.ToString());
         }
     }
 

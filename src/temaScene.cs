@@ -104,13 +104,13 @@ public class temaScene : MonoBehaviour
 
     public void jogar()
     {
-        int i = PlayerPrefs.GetInt("idTema");
+        int idTema = PlayerPrefs.GetInt("idTema");
         soundcontroller.AudioFX.PlayOneShot(soundcontroller.somBtnGeral);
 
         // idTema is also the scene name; 0 means no theme is set, so only the click sound plays.
-        if (i != 0)
+        if (idTema != 0)
         {
-            SceneManager.LoadScene(i.ToString());
+            SceneManager.LoadScene(idTema.ToString());
         }
     }
 
@@ -273,10 +273,10 @@ public class temaScene : MonoBehaviour
         painelConquistas.SetActive(!onOff);
         painelBtnsTxtsMisc.SetActive(!onOff);
 
-        int idt = PlayerPrefs.GetInt("idTema");
+        int idTema = PlayerPrefs.GetInt("idTema");
 
         // Theme ids above 100 use the final help panel and the rest use the theme help panel.
-        if (idt > 100)
+        if (idTema > 100)
         {
             painelComoJogarFinal.SetActive(onOff);
         }
